@@ -98,7 +98,7 @@ public class GUIManager : MonoBehaviour {
 			// awesome
 			Transform fx = PathologicalGames.PoolManager.Pools["Trajectory"].Spawn("Bonus",pPosition,Quaternion.identity);
 			fx.parent = null;
-			fx.gameObject.GetComponent<BonusAnimation>().MakeAnimation(500);
+			fx.gameObject.GetComponent<ScoreAnimation>().MakeAnimation(500);
 			
 			Instance ().MakeMessage ("AWESOME!");
 			
@@ -107,7 +107,7 @@ public class GUIManager : MonoBehaviour {
 			// combo
 			Transform fx = PathologicalGames.PoolManager.Pools["Trajectory"].Spawn("Bonus",pPosition,Quaternion.identity);
 			fx.parent = null;
-			fx.gameObject.GetComponent<BonusAnimation>().MakeAnimation(400);
+			fx.gameObject.GetComponent<ScoreAnimation>().MakeAnimation(400);
 			
 			Instance ().MakeMessage ("COMBO!");
 			
@@ -116,7 +116,7 @@ public class GUIManager : MonoBehaviour {
 			// bonus
 			Transform fx = PathologicalGames.PoolManager.Pools["Trajectory"].Spawn("Bonus",pPosition,Quaternion.identity);
 			fx.parent = null;
-			fx.gameObject.GetComponent<BonusAnimation>().MakeAnimation(300);
+			fx.gameObject.GetComponent<ScoreAnimation>().MakeAnimation(300);
 			
 			Instance ().MakeMessage ("BONUS!");
 		}

@@ -1,0 +1,197 @@
+// Stand-in for the Unity engine runtime: objects, game objects, components, transforms, coroutines.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		string _name = "";
+		internal bool destroyed;
+		public virtual string name { get => _name; set => _name = value; }
+		public static bool operator ==(Object a, Object b)
+		{
+			bool an = a is null || a.destroyed, bn = b is null || b.destroyed;
+			return an || bn ? an && bn : ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) => !(a == b);
+		public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
+		public override string ToString() => name + " (" + GetType().Name + ")";
+		internal Object Copy() => (Object)MemberwiseClone();
+
+		public static Object Instantiate(Object o) => Host.Clone(o, null, null, null);
+		public static Object Instantiate(Object o, Vector3 p, Quaternion r) => Host.Clone(o, p, r, null);
+		public static Object Instantiate(Object o, Transform parent) => Host.Clone(o, null, null, parent);
+		public static T Instantiate<T>(T o) where T : Object => (T)Host.Clone(o, null, null, null);
+		public static T Instantiate<T>(T o, Vector3 p, Quaternion r) where T : Object => (T)Host.Clone(o, p, r, null);
+		public static T Instantiate<T>(T o, Transform parent) where T : Object => (T)Host.Clone(o, null, null, parent);
+		public static void Destroy(Object o) { if (Host.inStep) Host.doomed.Add(o); else Host.Kill(o); }
+		public static void Destroy(Object o, float t) => LeanTween.delayedCall(t, () => Host.Kill(o));
+		public static void DestroyImmediate(Object o) => Host.Kill(o);
+		public static void DontDestroyOnLoad(Object o) { var g = o as GameObject ?? (o as Component)?.gameObject; if (g != null) g.keep = true; }
+		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+		public static Object FindObjectOfType(Type t) => Host.Active().FirstOrDefault(t.IsInstanceOfType);
+		public static T[] FindObjectsOfType<T>() where T : Object => Host.Active().OfType<T>().ToArray();
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal List<Component> comps = new List<Component>();
+		internal bool active = true, prefab, keep;
+		public Transform transform { get; }
+		public string tag = "Untagged";
+		public int layer;
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name, params Type[] types)
+		{
+			this.name = name;
+			transform = new Transform { gameObject = this };
+			comps.Add(transform);
+			Host.objects.Add(this);
+			foreach (var t in types) AddComponent(t);
+		}
+		public GameObject gameObject => this;
+		public bool activeSelf => active;
+		public bool activeInHierarchy => active && (transform.par is null || transform.par.gameObject.activeInHierarchy);
+		public void SetActive(bool v) { if (active == v) return; active = v; Host.Activate(Host.Tree(this)); }
+		public Component GetComponent(Type t) => comps.FirstOrDefault(t.IsInstanceOfType);
+		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+		public T[] GetComponentsInChildren<T>(bool inactive = false) =>
+			Host.Tree(this).Where(g => inactive || g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).ToArray();
+		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+		public Component AddComponent(Type t)
+		{
+			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
+				if (GetComponent(r.type) == null) AddComponent(r.type);
+			var c = (Component)Activator.CreateInstance(t);
+			c.gameObject = this;
+			comps.Add(c);
+			if (!prefab) Host.Activate(new List<GameObject> { this });
+			return c;
+		}
+		public void SendMessage(string m, object arg = null) => Host.Send(this, m, arg);
+		public bool CompareTag(string t) => tag == t;
+		public static GameObject Find(string n) => Host.objects.FirstOrDefault(g => g.name == n && g.activeInHierarchy);
+	}
+
+	public class Component : Object
+	{
+		public GameObject gameObject;
+		internal bool awoken, started, live;
+		public Transform transform => gameObject.transform;
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
+		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public Component GetComponent(Type t) => gameObject.GetComponent(t);
+		public T GetComponent<T>() => gameObject.GetComponent<T>();
+		public T[] GetComponentsInChildren<T>(bool inactive = false) => gameObject.GetComponentsInChildren<T>(inactive);
+		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+		public void SendMessage(string m, object arg = null) => Host.Send(gameObject, m, arg);
+		public bool CompareTag(string t) => gameObject.tag == t;
+	}
+
+	public class Behaviour : Component
+	{
+		bool _en = true;
+		public bool enabled { get => _en; set { if (_en == value) return; _en = value; Host.Activate(new List<GameObject> { gameObject }); } }
+		public bool isActiveAndEnabled => _en && gameObject.activeInHierarchy;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		public Coroutine StartCoroutine(IEnumerator e) => Host.StartCo(this, e);
+		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
+		public void StopAllCoroutines() { foreach (var c in Host.cos) if (c.owner == this) c.done = true; }
+		public void Invoke(string m, float t) => LeanTween.delayedCall(gameObject, t, () => Host.Call(this, m));
+		public static void print(object o) => Debug.Log(o);
+	}
+
+	public class Transform : Component, IEnumerable
+	{
+		internal Vector3 lp, ls = Vector3.one;
+		internal float lz;
+		internal Transform par;
+		internal List<Transform> kids = new List<Transform>();
+		internal float angle => lz + (par is null ? 0 : par.angle);
+		static float D(float a, float b) => b == 0 ? 0 : a / b;
+		static Vector3 Rot(Vector3 v, float deg)
+		{
+			float r = deg * Mathf.Deg2Rad, c = Mathf.Cos(r), s = Mathf.Sin(r);
+			return new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
+		}
+		public Transform parent { get => par; set => SetParent(value); }
+		public void SetParent(Transform p, bool keepWorld = true)
+		{
+			if (ReferenceEquals(p, par)) return;
+			Vector3 wp = position, ws = lossyScale;
+			float wa = angle;
+			par?.kids.Remove(this);
+			par = p;
+			p?.kids.Add(this);
+			if (keepWorld)
+			{
+				position = wp;
+				lz = wa - (p is null ? 0 : p.angle);
+				var s = p is null ? Vector3.one : p.lossyScale;
+				ls = new Vector3(D(ws.x, s.x), D(ws.y, s.y), D(ws.z, s.z));
+			}
+			Host.Activate(Host.Tree(gameObject));
+		}
+		public Vector3 position { get => par is null ? lp : par.TransformPoint(lp); set => lp = par is null ? value : par.InverseTransformPoint(value); }
+		public Vector3 localPosition { get => lp; set => lp = value; }
+		public Vector3 localScale { get => ls; set => ls = value; }
+		public Vector3 lossyScale => par is null ? ls : Vector3.Scale(ls, par.lossyScale);
+		public Vector3 eulerAngles { get => new Vector3(0, 0, Mathf.Repeat(angle, 360)); set => lz = value.z - (par is null ? 0 : par.angle); }
+		public Vector3 localEulerAngles { get => new Vector3(0, 0, Mathf.Repeat(lz, 360)); set => lz = value.z; }
+		public Quaternion rotation { get => Quaternion.Euler(0, 0, angle); set => eulerAngles = value.eulerAngles; }
+		public Quaternion localRotation { get => Quaternion.Euler(0, 0, lz); set => lz = value.eulerAngles.z; }
+		public Vector3 forward => Vector3.forward;
+		public Vector3 up => Rot(Vector3.up, angle);
+		public Vector3 right => Rot(Vector3.right, angle);
+		public void Rotate(Vector3 axis, float a) => lz += a * axis.z;
+		public void Rotate(Vector3 euler) => lz += euler.z;
+		public void Rotate(float x, float y, float z) => lz += z;
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			var q = Rot(Vector3.Scale(p, ls), lz) + lp;
+			return par is null ? q : par.TransformPoint(q);
+		}
+		public Vector3 InverseTransformPoint(Vector3 w)
+		{
+			var q = Rot((par is null ? w : par.InverseTransformPoint(w)) - lp, -lz);
+			return new Vector3(D(q.x, ls.x), D(q.y, ls.y), D(q.z, ls.z));
+		}
+		public int childCount => kids.Count;
+		public Transform GetChild(int i) => kids[i];
+		public Transform Find(string n)
+		{
+			Transform t = this;
+			foreach (var s in n.Split('/')) { t = t.kids.FirstOrDefault(k => k.name == s); if (t is null) return null; }
+			return t;
+		}
+		public IEnumerator GetEnumerator() => kids.ToList().GetEnumerator();
+	}
+
+	public class YieldInstruction { }
+	public class WaitForSeconds : YieldInstruction { internal float s; public WaitForSeconds(float seconds) { s = seconds; } }
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner;
+		internal Stack<IEnumerator> st = new Stack<IEnumerator>();
+		internal float until;
+		internal int frame;
+		internal bool done;
+		internal Coroutine wait;
+	}
+
+	public class HideInInspector : Attribute { }
+	public class ExecuteInEditMode : Attribute { }
+	public class SerializeField : Attribute { }
+	public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
+	public class TooltipAttribute : Attribute { public TooltipAttribute(string h) { } }
+	public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public class RequireComponent : Attribute { internal Type type; public RequireComponent(Type t) { type = t; } }
+}
