@@ -55,7 +55,7 @@ public class GameManager
 		useSound = PlayerPrefs.GetInt("sound", 1) == 1;
 		useMusic = PlayerPrefs.GetInt("music", 1) == 1;
 		notif = PlayerPrefs.GetInt("notif", 1) == 1;
-		dateSet = PlayerPrefs.GetInt("dateSet", 0) == 1;
+		dateSet = heart < 5 && PlayerPrefs.GetInt("dateSet", 0) == 1;
 		long ticks;
 		long.TryParse(PlayerPrefs.GetString("lastDate", "0"), out ticks);
 		lastDate = new DateTime(ticks);
@@ -182,7 +182,7 @@ public class GameManager
 			levelStars[pLevel - 1] = pStars;
 			PlayerPrefs.SetInt("level" + pLevel, pStars);
 		}
-		if (pLevel == maxLevel)
+		if (pLevel == maxLevel && pLevel < totalLevelNum)
 		{
 			characterMove = true;
 		}
