@@ -321,7 +321,7 @@ public class GameGrid : MonoBehaviour {
 	public void NextBubble() {
 		LevelManager.Instance().bubblesLeft--;
 		LevelManager.Instance().CheckEnd();
-		if (LevelManager.Instance().levelState == LevelState.PLAY) {
+		if (LevelManager.Instance().levelState == LevelState.PLAY && !Shooter.Instance().loaded) {
 			Shooter.Instance().LoadBubble();
 		}
 	}

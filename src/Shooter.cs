@@ -74,13 +74,11 @@ public class Shooter : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Swaps the loaded bubble for a special one; while a shot flies it becomes the next bubble.
+	/// Swaps the loaded bubble for a special one; while a shot flies it is loaded at once.
 	/// </summary>
 	public void MakeSpecial(BubbleType pType) {
 		special = pType;
-		if (loaded) {
-			LoadBubble();
-		}
+		LoadBubble();
 	}
 
 	public void SetTrajectory() {

@@ -180,6 +180,19 @@ public class GameSceneTests : GameTest
 	}
 
 	[Fact]
+	public void BoosterPressedTwiceWhileAShotFliesIsSpentOnce()
+	{
+		PlayerPrefs.SetInt("bombNum", 2);
+		Play(50);
+		Run("touch 320 700", "call BoosterButton.SelectBooster 4", "call BoosterButton.SelectBooster 4");
+		Assert.Equal(1, PlayerPrefs.GetInt("bombNum"));
+		Assert.Equal(BubbleType.Bomb, Shooter.Instance().currentBubble.bubbleType);
+		Host.Wait(1.5f);
+		Assert.Equal(BubbleType.Bomb, Shooter.Instance().currentBubble.bubbleType);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void BoosterWithNoneLeftShakes()
 	{
 		Play(50);
