@@ -23,23 +23,17 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object o) => Host.Clone(o, null, null, null);
 		public static Object Instantiate(Object o, Vector3 p, Quaternion r) => Host.Clone(o, p, r, null);
-		public static Object Instantiate(Object o, Transform parent) => Host.Clone(o, null, null, parent);
 		public static T Instantiate<T>(T o) where T : Object => (T)Host.Clone(o, null, null, null);
-		public static T Instantiate<T>(T o, Vector3 p, Quaternion r) where T : Object => (T)Host.Clone(o, p, r, null);
-		public static T Instantiate<T>(T o, Transform parent) where T : Object => (T)Host.Clone(o, null, null, parent);
 		public static void Destroy(Object o) { if (Host.inStep) Host.doomed.Add(o); else Host.Kill(o); }
-		public static void Destroy(Object o, float t) => LeanTween.delayedCall(t, () => Host.Kill(o));
 		public static void DestroyImmediate(Object o) => Host.Kill(o);
-		public static void DontDestroyOnLoad(Object o) { var g = o as GameObject ?? (o as Component)?.gameObject; if (g != null) g.keep = true; }
 		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-		public static Object FindObjectOfType(Type t) => Host.Active().FirstOrDefault(t.IsInstanceOfType);
 		public static T[] FindObjectsOfType<T>() where T : Object => Host.Active().OfType<T>().ToArray();
 	}
 
 	public sealed class GameObject : Object
 	{
 		internal List<Component> comps = new List<Component>();
-		internal bool active = true, prefab, keep;
+		internal bool active = true, prefab;
 		public Transform transform { get; }
 		public string tag = "Untagged";
 		public int layer;
@@ -72,9 +66,6 @@ namespace UnityEngine
 			if (!prefab) Host.Activate(new List<GameObject> { this });
 			return c;
 		}
-		public void SendMessage(string m, object arg = null) => Host.Send(this, m, arg);
-		public bool CompareTag(string t) => tag == t;
-		public static GameObject Find(string n) => Host.objects.FirstOrDefault(g => g.name == n && g.activeInHierarchy);
 	}
 
 	public class Component : Object
@@ -87,28 +78,21 @@ namespace UnityEngine
 		public Component GetComponent(Type t) => gameObject.GetComponent(t);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponentsInChildren<T>(bool inactive = false) => gameObject.GetComponentsInChildren<T>(inactive);
-		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public void SendMessage(string m, object arg = null) => Host.Send(gameObject, m, arg);
-		public bool CompareTag(string t) => gameObject.tag == t;
 	}
 
 	public class Behaviour : Component
 	{
 		bool _en = true;
 		public bool enabled { get => _en; set { if (_en == value) return; _en = value; Host.Activate(new List<GameObject> { gameObject }); } }
-		public bool isActiveAndEnabled => _en && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator e) => Host.StartCo(this, e);
-		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
 		public void StopAllCoroutines() { foreach (var c in Host.cos) if (c.owner == this) c.done = true; }
-		public void Invoke(string m, float t) => LeanTween.delayedCall(gameObject, t, () => Host.Call(this, m));
-		public static void print(object o) => Debug.Log(o);
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Vector3 lp, ls = Vector3.one;
 		internal float lz;
@@ -148,11 +132,7 @@ namespace UnityEngine
 		public Quaternion rotation { get => Quaternion.Euler(0, 0, angle); set => eulerAngles = value.eulerAngles; }
 		public Quaternion localRotation { get => Quaternion.Euler(0, 0, lz); set => lz = value.eulerAngles.z; }
 		public Vector3 forward => Vector3.forward;
-		public Vector3 up => Rot(Vector3.up, angle);
-		public Vector3 right => Rot(Vector3.right, angle);
 		public void Rotate(Vector3 axis, float a) => lz += a * axis.z;
-		public void Rotate(Vector3 euler) => lz += euler.z;
-		public void Rotate(float x, float y, float z) => lz += z;
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			var q = Rot(Vector3.Scale(p, ls), lz) + lp;
@@ -163,15 +143,6 @@ namespace UnityEngine
 			var q = Rot((par is null ? w : par.InverseTransformPoint(w)) - lp, -lz);
 			return new Vector3(D(q.x, ls.x), D(q.y, ls.y), D(q.z, ls.z));
 		}
-		public int childCount => kids.Count;
-		public Transform GetChild(int i) => kids[i];
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (var s in n.Split('/')) { t = t.kids.FirstOrDefault(k => k.name == s); if (t is null) return null; }
-			return t;
-		}
-		public IEnumerator GetEnumerator() => kids.ToList().GetEnumerator();
 	}
 
 	public class YieldInstruction { }
@@ -189,9 +160,6 @@ namespace UnityEngine
 	public class HideInInspector : Attribute { }
 	public class ExecuteInEditMode : Attribute { }
 	public class SerializeField : Attribute { }
-	public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-	public class TooltipAttribute : Attribute { public TooltipAttribute(string h) { } }
-	public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public class RequireComponent : Attribute { internal Type type; public RequireComponent(Type t) { type = t; } }
 }

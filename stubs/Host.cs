@@ -34,7 +34,7 @@ namespace UnityEngine
 
 		public static void LoadScene(int index)
 		{
-			foreach (var g in objects.ToList()) if (!g.keep && g.transform.par is null) Kill(g);
+			foreach (var g in objects.ToList()) if (g.transform.par is null) Kill(g);
 			LeanTween.Clear();
 			PathologicalGames.PoolManager.Pools.Clear();
 			doomed.Clear();
@@ -144,15 +144,6 @@ namespace UnityEngine
 			try { if (mi.Invoke(c, args) is IEnumerator e && c is MonoBehaviour mb) StartCo(mb, e); }
 			catch (Exception x) { Error(c.GetType().Name + "." + m, x); }
 		}
-		internal static void Send(GameObject g, string m, object arg)
-		{
-			foreach (var c in g.comps.OfType<MonoBehaviour>().ToList())
-			{
-				var mi = Find(c.GetType(), m, 1);
-				if (mi != null) Invoke(c, mi, m, new[] { arg }); else Call(c, m);
-			}
-		}
-
 		internal static Coroutine StartCo(MonoBehaviour m, IEnumerator e)
 		{
 			var co = new Coroutine { owner = m };

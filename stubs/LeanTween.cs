@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInSine, easeOutSine, easeInOutSine, easeOutBack, easeOutBounce, easeOutElastic, easeSpring }
+public enum LeanTweenType { linear, easeInSine, easeOutSine, easeInOutSine, easeOutBounce, easeOutElastic, easeSpring }
 
 public class LTDescr
 {
@@ -52,7 +52,6 @@ public static class LeanTween
 	public static LTDescr delayedCall(float t, Action a) => delayedCall(null, t, a);
 	public static LTDescr delayedCall(GameObject g, float t, Action a) { var d = Add(g, CALL, Vector3.zero, t); d.done = a; return d; }
 	public static void cancel(GameObject g) { foreach (var d in all) if (ReferenceEquals(d.go, g)) d.dead = true; all.RemoveAll(d => d.dead); }
-	public static bool isTweening(GameObject g) => all.Exists(d => !d.dead && ReferenceEquals(d.go, g));
 	public static void drawBezierPath(Vector3 a, Vector3 b, Vector3 c, Vector3 d) { }
 	internal static void Clear() => all.Clear();
 
@@ -117,13 +116,9 @@ public static class LeanTween
 		const float P = Mathf.PI;
 		switch (k)
 		{
-			case LeanTweenType.easeInQuad: return t * t;
-			case LeanTweenType.easeOutQuad: return t * (2 - t);
-			case LeanTweenType.easeInOutQuad: return t < .5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
 			case LeanTweenType.easeInSine: return 1 - Mathf.Cos(t * P / 2);
 			case LeanTweenType.easeOutSine: return Mathf.Sin(t * P / 2);
 			case LeanTweenType.easeInOutSine: return (1 - Mathf.Cos(t * P)) / 2;
-			case LeanTweenType.easeOutBack: return 1 + 2.70158f * Mathf.Pow(t - 1, 3) + 1.70158f * Mathf.Pow(t - 1, 2);
 			case LeanTweenType.easeSpring: return 1 - Mathf.Cos(t * P * 4.5f) * Mathf.Exp(-6 * t) * (1 - t);
 			case LeanTweenType.easeOutElastic: return t <= 0 ? 0 : t >= 1 ? 1 : Mathf.Pow(2, -10 * t) * Mathf.Sin((t * 10 - .75f) * (2 * P / 3)) + 1;
 			case LeanTweenType.easeOutBounce:

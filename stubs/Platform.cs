@@ -34,40 +34,25 @@ namespace UnityEngine
 			float h = Half(s.z);
 			return new Vector3(p.x + (s.x / Screen.width - .5f) * 2 * h * aspect, p.y + (s.y / Screen.height - .5f) * 2 * h, p.z + s.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 w)
-		{
-			var p = transform.position;
-			float d = w.z - p.z, h = Half(d);
-			return new Vector3(((w.x - p.x) / (2 * h * aspect) + .5f) * Screen.width, ((w.y - p.y) / (2 * h) + .5f) * Screen.height, d);
-		}
 	}
 
 	public struct Touch
 	{
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
-		public int fingerId, tapCount;
 	}
 
 	public static class Input
 	{
 		static UnityEngine.Touch? t;
-		static Vector2 last;
 		static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		public static int touchCount => t.HasValue ? 1 : 0;
 		public static UnityEngine.Touch GetTouch(int i) => t.Value;
-		public static UnityEngine.Touch[] touches => t.HasValue ? new[] { t.Value } : new UnityEngine.Touch[0];
 		public static bool GetKeyDown(KeyCode k) => keys.Contains(k);
-		public static bool GetKey(KeyCode k) => keys.Contains(k);
-		public static Vector3 mousePosition => last;
-		public static bool GetMouseButtonDown(int b) => b == 0 && t?.phase == TouchPhase.Began;
-		public static bool GetMouseButtonUp(int b) => b == 0 && t?.phase == TouchPhase.Ended;
-		public static bool GetMouseButton(int b) => b == 0 && t.HasValue && t.Value.phase != TouchPhase.Ended && t.Value.phase != TouchPhase.Canceled;
 		// Host side: the touch and key hold for the next Step only.
 		public static void Touch(Vector2 screenPos, TouchPhase phase)
 		{
-			t = new UnityEngine.Touch { position = screenPos, deltaPosition = phase == TouchPhase.Moved ? screenPos - last : Vector2.zero, phase = phase, tapCount = 1 };
-			last = screenPos;
+			t = new UnityEngine.Touch { position = screenPos, phase = phase };
 		}
 		public static void Press(KeyCode key) => keys.Add(key);
 		internal static void Clear() { t = null; keys.Clear(); }
@@ -159,13 +144,7 @@ namespace UnityEngine
 	}
 	public static class Gizmos { public static Color color; public static void DrawLine(Vector3 a, Vector3 b) { } }
 	public class Animator : Behaviour { }
-	public class ParticleSystem : Component
-	{
-		public int plays;
-		public bool isPlaying;
-		public void Play() { plays++; isPlaying = true; }
-		public void Stop() => isPlaying = false;
-	}
+	public class ParticleSystem : Component { public void Play() { } }
 	public static class Handheld
 	{
 		public static void PlayFullScreenMovie(string file, Color bg = default, FullScreenMovieControlMode mode = 0) => Host.Log("[movie] " + file);

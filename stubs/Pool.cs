@@ -25,7 +25,7 @@ namespace PathologicalGames
 			{
 				var p = prefabs.Find(x => x != null && x.gameObject.name == prefabName);
 				if (p == null) throw new ArgumentException("pool " + poolName + " has no prefab " + prefabName);
-				t = Instantiate(p, pos, rot);
+				t = (Transform)Instantiate(p, pos, rot);
 				source[t] = prefabName;
 			}
 			t.SetParent(transform);
@@ -43,6 +43,5 @@ namespace PathologicalGames
 			if (!idle.Contains(t)) idle.Add(t);
 		}
 
-		public bool IsSpawned(Transform t) => source.ContainsKey(t) && !idle.Contains(t);
 	}
 }

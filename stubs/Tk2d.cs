@@ -24,14 +24,12 @@ public class tk2dTextMesh : MonoBehaviour
 	public string text = "";
 	public Color color = Color.white;
 	public Vector3 scale = Vector3.one;
-	public int commits;
-	public void Commit() => commits++;
+	public void Commit() { }
 }
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-	public int plays;
-	public void Play() => plays++;
+	public void Play() { }
 }
 
 [Serializable]
