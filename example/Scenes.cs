@@ -112,7 +112,6 @@ public static partial class Scenes
 		Add<StartGUI>("StartGUI");
 		Add<Settings>("HomeButtons");
 		Intro intro = Add<Intro>("Intro");
-		Text("logoText", intro.logo.transform, "Bubble Shooter Monsters", 0, 2.5f);
 		Text("playText", intro.button.transform, "Play", 0, -2.5f);
 		intro.logo.gameObject.AddComponent<WobbleBig>();
 		intro.button.gameObject.AddComponent<tk2dUIItem>();
