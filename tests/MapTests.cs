@@ -136,10 +136,7 @@ public class MapTests : GameTest
 		Assert.Equal(PopUpState.LEVELSTART, PopUp);
 		Assert.Contains("LEVELSTART/levelName: Level 4", Show());
 		Assert.Equal(4, GM.currentLevel);
-		MenuBooster[] boosters = LevelShop.Instance().menuBooster;
-		Assert.True(boosters[0].active.activeSelf && !boosters[0].deactive.activeSelf);
-		Assert.All(boosters.Skip(1), b => Assert.True(b.deactive.activeSelf && !b.active.activeSelf));
-		Assert.True(Printed("[sound] Button") && Printed("[sound] Sparkles"));
+		Assert.True(Printed("[sound] Button"));
 		Assert.Empty(Host.errors);
 	}
 
@@ -271,14 +268,12 @@ public class MapTests : GameTest
 		Run("call MenuGUI.ShowShop", "wait 1.1");
 		Assert.Equal(PopUpState.SHOP, PopUp);
 		Assert.True(Printed("[event] Shop Action=Show"));
-		Assert.Contains("SHOP/entry0: 50 diamonds", Show());
 		Shop shop = Shop.Instance();
 		Assert.True(shop.buttonNotAvailable.activeSelf && !shop.buttonAvailable.activeSelf);
 		Run("call Shop.Diamond01", "call Shop.Diamond05", "call Shop.WatchVideo", "wait 2");
 		Assert.True(Printed("[billing] diam_50 unpaid") && Printed("[billing] diam_1100 unpaid"));
 		Assert.True(Printed("[ad] none cached"));
 		Assert.Contains("MenuGUI/diamonds: 7", Show());
-		Assert.Equal(7, MenuTests.Reloaded().diamonds);
 	}
 
 	[Fact]

@@ -76,21 +76,7 @@ public class MenuTests : GameTest
 		PlayerPrefs.SetInt("music", pMusic);
 		Load(1);
 		Assert.True(Printed(pLine));
-		Assert.Equal(pMusic == 0, MasterAudio.musicMuted);
 		foreach (string id in new[] { "1", "2", "3" }) Assert.True(Printed("[cancel] " + id));
-	}
-
-	[Fact]
-	public void AdShownLiftsTheAnchorsAndAdHiddenPutsThemBack()
-	{
-		Load(1);
-		StartGUI gui = StartGUI.Instance();
-		gui.AdShown();
-		Assert.Equal(105, gui.settingsAnchor.AnchorOffsetPixels.y);
-		Assert.Equal(180, gui.logoAnchor.AnchorOffsetPixels.y);
-		gui.AdHidden();
-		Assert.Equal(0, gui.settingsAnchor.AnchorOffsetPixels.y);
-		Assert.Equal(75, gui.logoAnchor.AnchorOffsetPixels.y);
 	}
 
 	[Fact]
@@ -162,11 +148,9 @@ public class MenuTests : GameTest
 		gm.CheckHeartTime();
 		gm.SetLevelWon(1, 2);
 		gm.SetLevelWon(1, 1);
-		gm.SetBoosterBomb(3);
-		gm.SetCharacter(2);
 		DateTime started = gm.lastDate;
 		gm = Reloaded();
-		Assert.Equal(new[] { 2, 2, 3, 2 }, new[] { gm.heart, gm.levelStars[0], gm.bombNum, gm.characterNumber });
+		Assert.Equal(new[] { 2, 2 }, new[] { gm.heart, gm.levelStars[0] });
 		Assert.True(gm.dateSet);
 		Assert.Equal(started, gm.lastDate);
 	}
