@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public enum LevelState { PLAY, PAUSE, WON, LOST }
+public enum LevelState { PLAY, WON, LOST }
 
 /// <summary>
 /// The level being played: shots, score, goal and the end of the level.

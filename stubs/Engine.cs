@@ -17,17 +17,12 @@ namespace UnityEngine
 			return an || bn ? an && bn : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
-		public override string ToString() => name + " (" + GetType().Name + ")";
 		internal Object Copy() => (Object)MemberwiseClone();
 
-		public static Object Instantiate(Object o) => Host.Clone(o, null, null, null);
-		public static Object Instantiate(Object o, Vector3 p, Quaternion r) => Host.Clone(o, p, r, null);
-		public static T Instantiate<T>(T o) where T : Object => (T)Host.Clone(o, null, null, null);
-		public static void Destroy(Object o) { if (Host.inStep) Host.doomed.Add(o); else Host.Kill(o); }
+		public static Object Instantiate(Object o, Vector3 p, Quaternion r) => Host.Clone(o, p, r);
+		public static T Instantiate<T>(T o) where T : Object => (T)Host.Clone(o, null, null);
 		public static void DestroyImmediate(Object o) => Host.Kill(o);
-		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-		public static T[] FindObjectsOfType<T>() where T : Object => Host.Active().OfType<T>().ToArray();
+		public static T FindObjectOfType<T>() where T : Object => Host.Active().OfType<T>().FirstOrDefault();
 	}
 
 	public sealed class GameObject : Object
@@ -35,16 +30,12 @@ namespace UnityEngine
 		internal List<Component> comps = new List<Component>();
 		internal bool active = true, prefab;
 		public Transform transform { get; }
-		public string tag = "Untagged";
-		public int layer;
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] types)
+		public GameObject(string name)
 		{
 			this.name = name;
 			transform = new Transform { gameObject = this };
 			comps.Add(transform);
 			Host.objects.Add(this);
-			foreach (var t in types) AddComponent(t);
 		}
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
@@ -54,7 +45,6 @@ namespace UnityEngine
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public T[] GetComponentsInChildren<T>(bool inactive = false) =>
 			Host.Tree(this).Where(g => inactive || g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).ToArray();
-		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type t)
 		{
@@ -74,22 +64,13 @@ namespace UnityEngine
 		internal bool awoken, started, live;
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-		public Component GetComponent(Type t) => gameObject.GetComponent(t);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponentsInChildren<T>(bool inactive = false) => gameObject.GetComponentsInChildren<T>(inactive);
 	}
 
-	public class Behaviour : Component
-	{
-		bool _en = true;
-		public bool enabled { get => _en; set { if (_en == value) return; _en = value; Host.Activate(new List<GameObject> { gameObject }); } }
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		public Coroutine StartCoroutine(IEnumerator e) => Host.StartCo(this, e);
-		public void StopAllCoroutines() { foreach (var c in Host.cos) if (c.owner == this) c.done = true; }
 	}
 
 	public class Transform : Component
@@ -100,13 +81,14 @@ namespace UnityEngine
 		internal List<Transform> kids = new List<Transform>();
 		internal float angle => lz + (par is null ? 0 : par.angle);
 		static float D(float a, float b) => b == 0 ? 0 : a / b;
+		static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(D(a.x, b.x), D(a.y, b.y), D(a.z, b.z));
 		static Vector3 Rot(Vector3 v, float deg)
 		{
 			float r = deg * Mathf.Deg2Rad, c = Mathf.Cos(r), s = Mathf.Sin(r);
 			return new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
 		}
 		public Transform parent { get => par; set => SetParent(value); }
-		public void SetParent(Transform p, bool keepWorld = true)
+		public void SetParent(Transform p)
 		{
 			if (ReferenceEquals(p, par)) return;
 			Vector3 wp = position, ws = lossyScale;
@@ -114,13 +96,9 @@ namespace UnityEngine
 			par?.kids.Remove(this);
 			par = p;
 			p?.kids.Add(this);
-			if (keepWorld)
-			{
-				position = wp;
-				lz = wa - (p is null ? 0 : p.angle);
-				var s = p is null ? Vector3.one : p.lossyScale;
-				ls = new Vector3(D(ws.x, s.x), D(ws.y, s.y), D(ws.z, s.z));
-			}
+			position = wp;
+			lz = wa - (p is null ? 0 : p.angle);
+			ls = Div(ws, p is null ? Vector3.one : p.lossyScale);
 			Host.Activate(Host.Tree(gameObject));
 		}
 		public Vector3 position { get => par is null ? lp : par.TransformPoint(lp); set => lp = par is null ? value : par.InverseTransformPoint(value); }
@@ -128,7 +106,6 @@ namespace UnityEngine
 		public Vector3 localScale { get => ls; set => ls = value; }
 		public Vector3 lossyScale => par is null ? ls : Vector3.Scale(ls, par.lossyScale);
 		public Vector3 eulerAngles { get => new Vector3(0, 0, Mathf.Repeat(angle, 360)); set => lz = value.z - (par is null ? 0 : par.angle); }
-		public Vector3 localEulerAngles { get => new Vector3(0, 0, Mathf.Repeat(lz, 360)); set => lz = value.z; }
 		public Quaternion rotation { get => Quaternion.Euler(0, 0, angle); set => eulerAngles = value.eulerAngles; }
 		public Quaternion localRotation { get => Quaternion.Euler(0, 0, lz); set => lz = value.eulerAngles.z; }
 		public Vector3 forward => Vector3.forward;
@@ -141,13 +118,12 @@ namespace UnityEngine
 		public Vector3 InverseTransformPoint(Vector3 w)
 		{
 			var q = Rot((par is null ? w : par.InverseTransformPoint(w)) - lp, -lz);
-			return new Vector3(D(q.x, ls.x), D(q.y, ls.y), D(q.z, ls.z));
+			return Div(q, ls);
 		}
 	}
 
-	public class YieldInstruction { }
-	public class WaitForSeconds : YieldInstruction { internal float s; public WaitForSeconds(float seconds) { s = seconds; } }
-	public sealed class Coroutine : YieldInstruction
+	public class WaitForSeconds { internal float s; public WaitForSeconds(float seconds) { s = seconds; } }
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal Stack<IEnumerator> st = new Stack<IEnumerator>();
@@ -159,7 +135,6 @@ namespace UnityEngine
 
 	public class HideInInspector : Attribute { }
 	public class ExecuteInEditMode : Attribute { }
-	public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public class RequireComponent : Attribute { internal Type type; public RequireComponent(Type t) { type = t; } }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static List<string> output = new List<string>(), errors = new List<string>();
 		public static List<GameObject> objects = new List<GameObject>();
 		internal static List<Coroutine> cos = new List<Coroutine>();
-		internal static List<Object> doomed = new List<Object>();
 		internal static bool inStep;
 		internal static int pending = -1, frame;
 		const BindingFlags BF = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -27,9 +26,9 @@ namespace UnityEngine
 			errors.Add(s);
 			Log(s);
 		}
-		internal static void Run(Delegate d, Action a)
+		internal static void Run(Action a)
 		{
-			try { a(); } catch (Exception x) { Error(d == null ? "LeanTween" : d.Method.DeclaringType?.Name + "." + d.Method.Name, x); }
+			try { a(); } catch (Exception x) { Error(a.Method.DeclaringType?.Name + "." + a.Method.Name, x); }
 		}
 
 		public static void LoadScene(int index)
@@ -37,7 +36,6 @@ namespace UnityEngine
 			foreach (var g in objects.ToList()) if (g.transform.par is null) Kill(g);
 			LeanTween.Clear();
 			PathologicalGames.PoolManager.Pools.Clear();
-			doomed.Clear();
 			cos.RemoveAll(c => c.owner.destroyed);
 			pending = -1;
 			Application.loadedLevel = index;
@@ -67,8 +65,6 @@ namespace UnityEngine
 				cos.RemoveAll(c => c.done);
 				foreach (var c in Live().ToList()) if (c.live && c.started) Call(c, "LateUpdate");
 				LeanTween.Update(dt);
-				foreach (var o in doomed.ToList()) Kill(o);
-				doomed.Clear();
 			}
 			finally { inStep = false; }
 			Input.Clear();
@@ -80,7 +76,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var g in objects) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
-			objects.Clear(); cos.Clear(); doomed.Clear();
+			objects.Clear(); cos.Clear();
 			LeanTween.Clear();
 			PathologicalGames.PoolManager.Pools.Clear();
 			Input.Clear();
@@ -122,26 +118,26 @@ namespace UnityEngine
 				if (!g.prefab)
 					foreach (var c in g.comps.ToList())
 					{
-						bool w = c.awoken && !c.destroyed && !g.destroyed && g.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
+						bool w = c.awoken && !c.destroyed && !g.destroyed && g.activeInHierarchy;
 						if (w == c.live) continue;
 						c.live = w;
 						if (c is MonoBehaviour) Call(c, w ? "OnEnable" : "OnDisable");
 					}
 		}
 
-		static Dictionary<(Type, string, int), MethodInfo> mcache = new Dictionary<(Type, string, int), MethodInfo>();
-		static MethodInfo Find(Type t, string m, int argc)
+		static Dictionary<(Type, string), MethodInfo> mcache = new Dictionary<(Type, string), MethodInfo>();
+		static MethodInfo Find(Type t, string m)
 		{
-			if (mcache.TryGetValue((t, m, argc), out var r)) return r;
+			if (mcache.TryGetValue((t, m), out var r)) return r;
 			for (var x = t; r == null && x != null && x != typeof(MonoBehaviour); x = x.BaseType)
-				r = x.GetMethods(BF).FirstOrDefault(mi => mi.Name == m && mi.GetParameters().Length == argc);
-			return mcache[(t, m, argc)] = r;
+				r = x.GetMethods(BF).FirstOrDefault(mi => mi.Name == m && mi.GetParameters().Length == 0);
+			return mcache[(t, m)] = r;
 		}
-		internal static void Call(Component c, string m) => Invoke(c, Find(c.GetType(), m, 0), m, null);
-		static void Invoke(Component c, MethodInfo mi, string m, object[] args)
+		internal static void Call(Component c, string m)
 		{
+			MethodInfo mi = Find(c.GetType(), m);
 			if (mi == null) return;
-			try { if (mi.Invoke(c, args) is IEnumerator e && c is MonoBehaviour mb) StartCo(mb, e); }
+			try { if (mi.Invoke(c, null) is IEnumerator e && c is MonoBehaviour mb) StartCo(mb, e); }
 			catch (Exception x) { Error(c.GetType().Name + "." + m, x); }
 		}
 		internal static Coroutine StartCo(MonoBehaviour m, IEnumerator e)
@@ -194,11 +190,10 @@ namespace UnityEngine
 			{
 				var t = Tree(g);
 				foreach (var x in t)
-					foreach (var c in x.comps.ToList())
-						if (c.live) { c.live = false; if (c is MonoBehaviour) Call(c, "OnDisable"); }
+					foreach (var c in x.comps.ToList()) Disable(c);
 				foreach (var x in t)
 				{
-					foreach (var c in x.comps.ToList()) { if (c.awoken && c is MonoBehaviour) Call(c, "OnDestroy"); c.destroyed = true; }
+					foreach (var c in x.comps) c.destroyed = true;
 					x.destroyed = true;
 				}
 				g.transform.par?.kids.Remove(g.transform);
@@ -207,23 +202,26 @@ namespace UnityEngine
 			else if (o is Component c)
 			{
 				if (c is Transform) return;
-				if (c.live) { c.live = false; if (c is MonoBehaviour) Call(c, "OnDisable"); }
-				if (c.awoken && c is MonoBehaviour) Call(c, "OnDestroy");
+				Disable(c);
 				c.destroyed = true;
 				c.gameObject.comps.Remove(c);
 			}
 			else o.destroyed = true;
 		}
+		static void Disable(Component c)
+		{
+			if (c.live) { c.live = false; if (c is MonoBehaviour) Call(c, "OnDisable"); }
+		}
 
 		// Instantiate: copies the hierarchy, re-points references inside it, then Awake/OnEnable the copies.
-		internal static Object Clone(Object o, Vector3? p, Quaternion? r, Transform parent)
+		internal static Object Clone(Object o, Vector3? p, Quaternion? r)
 		{
 			var src = o as GameObject ?? ((Component)o).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var list = new List<GameObject>();
 			GameObject Copy(GameObject s, Transform par)
 			{
-				var g = new GameObject(s.name) { active = s.active, tag = s.tag, layer = s.layer };
+				var g = new GameObject(s.name) { active = s.active };
 				list.Add(g);
 				map[s] = g;
 				map[s.transform] = g.transform;
@@ -246,7 +244,6 @@ namespace UnityEngine
 			var rt = root.transform;
 			rt.lp = src.transform.position;
 			rt.lz = src.transform.angle;
-			if (parent != null) { rt.par = parent; parent.kids.Add(rt); rt.lp = src.transform.lp; rt.lz = src.transform.lz; }
 			if (p.HasValue) rt.position = p.Value;
 			if (r.HasValue) rt.rotation = r.Value;
 			foreach (var g in list) foreach (var c in g.comps.Where(c => !(c is Transform))) Fix(c, map, 0);

@@ -15,18 +15,18 @@ namespace UnityEngine
 
 	public static class Screen { public static int width = 640, height = 960; }
 
-	public enum TransparencySortMode { Default, Perspective, Orthographic }
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum TransparencySortMode { Orthographic }
+	public enum FullScreenMovieControlMode { CancelOnInput }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
+	public enum KeyCode { Escape = 27 }
 
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public bool orthographic;
 		public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
 		public TransparencySortMode transparencySortMode;
 		public float aspect => (float)Screen.width / Screen.height;
-		public static Camera main => Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OfType<Camera>().FirstOrDefault(c => c.enabled);
+		public static Camera main => Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OfType<Camera>().FirstOrDefault();
 		float Half(float depth) => orthographic ? orthographicSize : depth * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 		public Vector3 ScreenToWorldPoint(Vector3 s)
 		{
@@ -75,12 +75,11 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static Object Load(string path, Type type = null)
+		public static Object Load(string path, Type type)
 		{
 			var f = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
 			return File.Exists(f) ? new TextAsset(File.ReadAllText(f)) { name = Path.GetFileName(path) } : null;
 		}
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 	}
 
 	public static class PlayerPrefs
@@ -98,34 +97,27 @@ namespace UnityEngine
 		public static void Save() => File.WriteAllLines(FileName, D.Select(p => p.Key + "=" + p.Value));
 		static void Set(string k, string v) { D[k] = v; Save(); }
 		public static void SetInt(string key, int v) => Set(key, v.ToString(CI));
-		public static void SetFloat(string key, float v) => Set(key, v.ToString("R", CI));
 		public static void SetString(string key, string v) => Set(key, v);
 		public static int GetInt(string key, int def = 0) => D.TryGetValue(key, out var s) && int.TryParse(s, NumberStyles.Integer, CI, out var v) ? v : def;
-		public static float GetFloat(string key, float def = 0) => D.TryGetValue(key, out var s) && float.TryParse(s, NumberStyles.Float, CI, out var v) ? v : def;
 		public static string GetString(string key, string def = "") => D.TryGetValue(key, out var s) ? s : def;
 		public static bool HasKey(string key) => D.ContainsKey(key);
-		public static void DeleteKey(string key) { D.Remove(key); Save(); }
 		public static void DeleteAll() { D.Clear(); Save(); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object m) => Host.Log(m?.ToString());
-		public static void LogWarning(object m) => Host.Log(m?.ToString());
 		public static void LogError(object m) => Host.Log(m?.ToString());
 	}
 
 	public class Texture : Object { public int width = 1, height = 1; }
-	public class Material : Object { public Texture mainTexture = new Texture(); public Color color = Color.white; }
+	public class Material : Object { public Texture mainTexture = new Texture(); }
 	public class Renderer : Component
 	{
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
-		public bool enabled = true;
 		public Material sharedMaterial = new Material();
-		public Material material { get => sharedMaterial; set => sharedMaterial = value; }
 	}
-	public class MeshRenderer : Renderer { }
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
@@ -143,7 +135,7 @@ namespace UnityEngine
 		public Mesh sharedMesh { get => m; set => m = value; }
 	}
 	public static class Gizmos { public static Color color; public static void DrawLine(Vector3 a, Vector3 b) { } }
-	public class Animator : Behaviour { }
+	public class Animator : Component { }
 	public class ParticleSystem : Component { public void Play() { } }
 	public static class Handheld
 	{

@@ -38,7 +38,6 @@ namespace PathologicalGames
 
 		public void Despawn(Transform t)
 		{
-			foreach (var c in t.GetComponentsInChildren<MonoBehaviour>(true)) Host.Call(c, "OnDespawned");
 			t.gameObject.SetActive(false);
 			if (!idle.Contains(t)) idle.Add(t);
 		}

@@ -6,14 +6,13 @@ using UnityEngine;
 public static class MasterAudio
 {
 	public static HashSet<string> mutedBuses = new HashSet<string>();
-	public static bool musicMuted;
 	public static bool IsBusMuted(string bus) => mutedBuses.Contains(bus);
 	public static void PlaySoundAndForget(string sound, float volume = 1f) { if (!IsBusMuted("SFX")) Host.Log("[sound] " + sound); }
 	public static void MuteBus(string bus) => mutedBuses.Add(bus);
 	public static void UnmuteBus(string bus) => mutedBuses.Remove(bus);
-	public static void MutePlaylist(string p) { musicMuted = true; Host.Log("[music] muted"); }
-	public static void UnmutePlaylist(string p) { musicMuted = false; Host.Log("[music] playing"); }
-	internal static void Reset() { mutedBuses.Clear(); musicMuted = false; }
+	public static void MutePlaylist(string p) => Host.Log("[music] muted");
+	public static void UnmutePlaylist(string p) => Host.Log("[music] playing");
+	internal static void Reset() => mutedBuses.Clear();
 }
 
 public static class CameraFade

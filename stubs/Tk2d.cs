@@ -7,8 +7,7 @@ public class tk2dBaseSprite : MonoBehaviour
 {
 	public Color color = Color.white;
 	public Vector3 scale = Vector3.one;
-	public string spriteName;
-	public void SetSprite(string name) => spriteName = name;
+	public void SetSprite(string name) { }
 	public int SortingOrder
 	{
 		get { var r = GetComponent<Renderer>(); return r != null ? r.sortingOrder : 0; }
@@ -41,7 +40,7 @@ public class tk2dUIToggleControl : MonoBehaviour { public bool IsOn; }
 public class tk2dUIItem : MonoBehaviour
 {
 	public event Action OnDown, OnUp;
-	static void Fire(Action e) { if (e != null) foreach (Action a in e.GetInvocationList()) Host.Run(a, a); }
+	static void Fire(Action e) { if (e != null) foreach (Action a in e.GetInvocationList()) Host.Run(a); }
 	public void SimulateDown() => Fire(OnDown);
 	public void SimulateUp() => Fire(OnUp);
 }
