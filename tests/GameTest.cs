@@ -38,16 +38,21 @@ public abstract class GameTest
 	}
 
 	/// <summary>
-	/// What the host's show command prints.
+	/// What an action prints to the console.
 	/// </summary>
-	protected static string Show()
+	protected static string Out(Action pAction)
 	{
 		TextWriter old = Console.Out;
 		StringWriter w = new StringWriter();
 		Console.SetOut(w);
-		try { Program.Show(); } finally { Console.SetOut(old); }
+		try { pAction(); } finally { Console.SetOut(old); }
 		return w.ToString();
 	}
+
+	/// <summary>
+	/// What the host's show command prints.
+	/// </summary>
+	protected static string Show() { return Out(Program.Show); }
 
 	protected static bool Printed(string pLine) { return Host.output.Contains(pLine); }
 }

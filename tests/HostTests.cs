@@ -8,15 +8,6 @@ using Xunit;
 /// </summary>
 public class HostTests : GameTest
 {
-	static string Out(Action pAction)
-	{
-		TextWriter old = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { pAction(); } finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
 	static string Session(string pInput)
 	{
 		Console.SetIn(new StringReader(pInput));
