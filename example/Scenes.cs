@@ -146,7 +146,6 @@ public static partial class Scenes
 	static void BuildMap()
 	{
 		Camera cam = MakeCamera(false, -9.7f);
-		cam.farClipPlane = 10;
 		MenuCamera menuCamera = cam.gameObject.AddComponent<MenuCamera>();
 
 		TotalPath total = Add<TotalPath>("TotalPath");

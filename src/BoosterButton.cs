@@ -136,16 +136,21 @@ public class BoosterButton : MonoBehaviour
 	}	
 	
 	/// <summary>
-	/// Count is written before the panel swap; at zero the full panel still shows.
+	/// Count is written before the panel swap; at zero the empty panel shows.
 	/// </summary>
 	void UpdateBooster()
 	{
 		tkNumber.text = number.ToString();
 		tkNumber.Commit();
-		if (number >= 0)
+		if (number > 0)
 		{
 			empty.SetActive(false);
 			full.SetActive(true);
+		}
+		else
+		{
+			empty.SetActive(true);
+			full.SetActive(false);
 		}
 	}
 		

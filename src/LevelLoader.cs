@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Collections.Generic; 
 
 public static class LevelLoader 
@@ -13,8 +14,8 @@ public static class LevelLoader
 		
 		level.scoreGoal = int.Parse(GetValue(lines, "ScoreGoal"));
 		level.moving = bool.Parse(GetValue(lines, "Moving"));
-		level.minSpeed = float.Parse(GetValue(lines, "MinSpeed"));
-		level.maxSpeed = float.Parse(GetValue(lines, "MaxSpeed"));
+		level.minSpeed = float.Parse(GetValue(lines, "MinSpeed"), CultureInfo.InvariantCulture);
+		level.maxSpeed = float.Parse(GetValue(lines, "MaxSpeed"), CultureInfo.InvariantCulture);
 		level.colorScheme = int.Parse(GetValue(lines, "ColorScheme"));
 		level.bubbleNum = int.Parse(GetValue(lines, "BubbleNum"));
 		level.levelName = GetValue(lines, "Levelname");

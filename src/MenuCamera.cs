@@ -192,8 +192,8 @@ public class MenuCamera : MonoBehaviour
 
 
         lastPos = shouldPosition;
-        Vector3 p1 = new Vector3(f.x, f.y, Camera.main.farClipPlane);
-        Vector3 p2 = new Vector3(startFinger.x, startFinger.y, Camera.main.farClipPlane);
+        Vector3 p1 = new Vector3(f.x, f.y, 10);
+        Vector3 p2 = new Vector3(startFinger.x, startFinger.y, 10);
 
 
         Vector3 dPos = Camera.main.ScreenToWorldPoint(p1) - Camera.main.ScreenToWorldPoint(p2);

@@ -32,7 +32,7 @@ public class MenuCharacter : MySingleton<MenuCharacter>
         // opens automatically.
         if (GameManager.Instance().characterMove && GameManager.Instance().currentLevel < GameManager.Instance().totalLevelNum)
         {
-            transform.localPosition = before;
+            transform.position = before;
 
             LeanTween.move(gameObject, after, 1).setEase(LeanTweenType.easeInOutSine).setDelay(0.5f);
 

@@ -50,6 +50,8 @@ public class MyPath : MonoBehaviour {
 			return;
 		}
 
+		if (filter.sharedMesh != null)
+			DestroyImmediate(filter.sharedMesh);
 		filter.mesh = new Mesh();
 
 		Mesh mesh = filter.sharedMesh;
@@ -194,11 +196,11 @@ public class MyPath : MonoBehaviour {
 	{
 		if(previousPath != null)
 		{
+			float dist = Vector3.Distance(p1.position, p2.position);
+
 			p1.position = previousPath.p4.position;
 
 			Vector3 v = previousPath.p4.position - previousPath.p3.position;
-
-			float dist = Vector3.Distance(p1.position, p2.position);
 
 			p2.position = p1.position + v.normalized * dist;
 		}

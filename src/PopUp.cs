@@ -43,7 +43,7 @@ public class PopUp : MonoBehaviour {
 
 		// isAnimating is cleared only when an exit finishes, so a pop-up shown with nothing to
 		// close leaves it set.
-		LeanTween.delayedCall(PopUpManager.Instance().time, Deactivate);
+		LeanTween.delayedCall(gameObject, PopUpManager.Instance().time, Deactivate);
 	}
 
 	private void Deactivate()

@@ -100,6 +100,8 @@ public class PopUpManager : MonoBehaviour {
 	/// </summary>
 	public void SetPopUp(PopUpState pState)
 	{
+		// A pop-up still sliding out of another state enters again.
+		bool changed = currentPopUpState != pState;
 		currentPopUpState = pState;
 
 		if(pState == PopUpState.NONE)
@@ -117,7 +119,7 @@ public class PopUpManager : MonoBehaviour {
 		{
 			if(allPopUps[i].myState == pState)
 			{
-				if(!allPopUps[i].gameObject.activeSelf)
+				if(!allPopUps[i].gameObject.activeSelf || changed)
 				{
 					allPopUps[i].MakeEnter();
 				}
@@ -139,6 +141,8 @@ public class PopUpManager : MonoBehaviour {
 		{
 			if(!isBackgroundActive)
 			{
+				// A fade-out still running, and its pending deactivation, are stopped.
+				LeanTween.cancel(this.gameObject);
 				// The backdrop fades to 0.35 alpha over a fifth of the pop-up slide time, so 0.2 s
 				// with the default time of 1.0.
 				LeanTween.value(this.gameObject, SetAlpha, 0.0f, 0.35f, time/5.0f).setEase(LeanTweenType.easeInSine);
@@ -156,7 +160,7 @@ public class PopUpManager : MonoBehaviour {
 
 				// The backdrop is deactivated only after the fade-out so the dimming visibly
 				// disappears.
-				LeanTween.delayedCall(time/5.0f, Deactive);
+				LeanTween.delayedCall(this.gameObject, time/5.0f, Deactive);
 			}
 		}
 	}

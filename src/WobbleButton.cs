@@ -20,7 +20,7 @@ public class WobbleButton : MonoBehaviour {
 	void Awake() {
 		bubble = gameObject.GetComponent<tk2dSlicedSprite>();
 		uiItem = gameObject.GetComponent<tk2dUIItem>();
-		startScale = bubble.gameObject.transform.localScale;
+		startScale = bubble.scale;
 	}
 
 	void OnEnable() {
@@ -74,7 +74,7 @@ public class WobbleButton : MonoBehaviour {
 		LeanTween.cancel(this.gameObject);
 		LeanTween.scale(this.gameObject, Vector3.one, 0.1f).setEase(LeanTweenType.easeInOutSine);
 		// Restarts the idle wobble only after the 0.1 second release tween has finished.
-		LeanTween.delayedCall(0.1f, this.InitButton);
+		LeanTween.delayedCall(this.gameObject, 0.1f, this.InitButton);
 	}
 
 	private void LateInit() {

@@ -25,8 +25,7 @@ public class WobbleMore : MonoBehaviour {
 		LeanTween.value(this.gameObject, SetScaleY, startScale.y, startScale.y + wobbleFactor, Random.Range(0.5f, 1f))
 			.setLoopPingPong().
 				setEase(LeanTweenType.easeInOutSine);
-		// X can draw a duration near zero, which makes that axis flicker rather than breathe.
-		LeanTween.value(this.gameObject, SetScaleX, startScale.x, startScale.x + wobbleFactor, Random.Range(0f, 0.5f))
+		LeanTween.value(this.gameObject, SetScaleX, startScale.x, startScale.x + wobbleFactor, Random.Range(0.5f, 1f))
 			.setLoopPingPong().
 				setEase(LeanTweenType.easeInOutSine);
 	}

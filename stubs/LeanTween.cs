@@ -49,7 +49,8 @@ public static class LeanTween
 		d.onV = cb;
 		return d;
 	}
-	public static LTDescr delayedCall(float t, Action a) { var d = Add(null, CALL, Vector3.zero, t); d.done = a; return d; }
+	public static LTDescr delayedCall(float t, Action a) => delayedCall(null, t, a);
+	public static LTDescr delayedCall(GameObject g, float t, Action a) { var d = Add(g, CALL, Vector3.zero, t); d.done = a; return d; }
 	public static void cancel(GameObject g) { foreach (var d in all) if (ReferenceEquals(d.go, g)) d.dead = true; all.RemoveAll(d => d.dead); }
 	public static void drawBezierPath(Vector3 a, Vector3 b, Vector3 c, Vector3 d) { }
 	internal static void Clear() => all.Clear();

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -41,7 +42,10 @@ public class GameSceneTests : GameTest
 	{
 		PlayerPrefs.SetInt("trajNum", 3);
 		PlayerPrefs.SetInt("allNum", 1);
-		Play(10);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { Play(10); } finally { CultureInfo.CurrentCulture = culture; }
+		Assert.Equal(0.1f, LM.currentLevel.minSpeed);
 		Assert.Equal(BubbleType.Pink, At(1, 2).bubbleType);
 		Assert.Null(At(5, 0));
 		Assert.True(At(3, 5).isBigMonster);

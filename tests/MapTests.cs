@@ -71,6 +71,7 @@ public class MapTests : GameTest
 		Load(2);
 		Transform cam = Camera.main.transform;
 		float y0 = cam.position.y;
+		float finger = Camera.main.ScreenToWorldPoint(new Vector3(320, 600, 10)).y - Camera.main.ScreenToWorldPoint(new Vector3(320, 300, 10)).y;
 		Input.Touch(new Vector2(320, 600), TouchPhase.Began);
 		Host.Step();
 		Input.Touch(new Vector2(320, 400), TouchPhase.Moved);
@@ -83,7 +84,7 @@ public class MapTests : GameTest
 		Input.Touch(new Vector2(320, 300), TouchPhase.Ended);
 		Host.Step();
 		float released = cam.position.y;
-		Assert.True(released > y0 + 1);
+		Assert.Equal(y0 + finger, released, 3);
 		Run("wait 1");
 		Assert.True(cam.position.y > released + 0.2f);
 		Run("drag 320 100 320 900", "drag 320 100 320 900", "wait 1");

@@ -156,7 +156,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void ClosingAStackedPopUpReturnsOnceToTheRememberedOne()
+	public void ClosingAStackedPopUpReturnsOnceToTheRememberedOneAndOneReopenedWhileLeavingStays()
 	{
 		Load(1);
 		PopUpManager m = PopUpManager.Instance();
@@ -168,5 +168,8 @@ public class MenuTests : GameTest
 		Run("wait 1.1");
 		Assert.False(m.popUpActive || m.background.gameObject.activeSelf);
 		Assert.All(m.allPopUps, p => Assert.False(p.gameObject.activeSelf));
+		Run("call Settings.Setting", "wait 1.1", "call PopUpManager.RemovePopUps", "wait 0.5", "call Settings.Setting", "wait 1.1");
+		Assert.Contains("SETTINGS/title: Settings", Show());
+		Assert.Equal(Vector3.zero, m.allPopUps.Single(p => p.myState == PopUpState.SETTINGS).transform.localPosition);
 	}
 }
