@@ -175,7 +175,7 @@ public class GUIManager : MonoBehaviour {
 		
 		// This is the fraction of the level's score goal reached, so 750 of 1500 gives 0.5. It can
 		// go above 1, and a scoreGoal of 0 divides by zero.
-		float percent = (float)LevelManager.Instance().realscore/((float)LevelManager.Instance().currentLevel.scoreGoal);
+		float percent = (float)LevelManager.Instance().realscore/LevelManager.Instance().currentLevel.scoreGoal;
 		
 		StarBar.Instance().UpdateStars(percent);
 		

@@ -82,7 +82,7 @@ public class GameGrid : MonoBehaviour {
 			bigMonsterPrefab.GetComponent<GameBubble>().container.GetComponent<BigMonsterContainer>().bigMonsterType =
 				pType == BubbleType.Line4 ? BigMonsterType.LONG : BigMonsterType.NORMAL;
 		}
-		GameObject go = (GameObject)Instantiate(big ? bigMonsterPrefab : bubblePrefab);
+		GameObject go = Instantiate(big ? bigMonsterPrefab : bubblePrefab);
 		GameBubble b = go.GetComponent<GameBubble>();
 		b.bubbleType = pType;
 		b.isBigMonster = big;
@@ -211,7 +211,7 @@ public class GameGrid : MonoBehaviour {
 		for (int i = 0; i < touched.Count; i++) {
 			// a random-colour neighbour may already have turned another one over
 			if (gameBubbleList.Contains(touched[i])) {
-				touched[i].AddForce((Vector2)(touched[i].transform.localPosition - b.transform.localPosition).normalized * cellSize * 0.2f);
+				touched[i].AddForce((touched[i].transform.localPosition - b.transform.localPosition).normalized * cellSize * 0.2f);
 				touched[i].OnTouched();
 			}
 		}

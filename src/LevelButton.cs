@@ -33,7 +33,7 @@ public class LevelButton : MonoBehaviour {
         {
             PopUpManager.Instance().SetPopUp(PopUpState.LEVELSTART);
             // levelNumber is one-based, which is the form SetLevelShop expects.
-            LevelShop.Instance().SetLevelShop((int)levelNumber);
+            LevelShop.Instance().SetLevelShop(levelNumber);
 
             if (GameManager.Instance().useSound) MasterAudio.PlaySoundAndForget("Button");
         }

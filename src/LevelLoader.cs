@@ -68,7 +68,7 @@ public static class LevelLoader
 		result.cols = cols;
 		// Grid width is half the token count rounded up, e.g. 7 tokens gives 4 columns; this
 		// assumes single spaces between cells.
-		result.cols = (int)(cols + 1) / 2;
+		result.cols = (cols + 1) / 2;
 		result.rows = rows;
 		result.grid = new Bubble[result.cols, result.rows];
 		result.ResetGrid();

@@ -35,7 +35,7 @@ public class MovingBubble : MonoBehaviour {
 			// Puts the bubble back on the wall line where its last step crossed it, so it never
 			// ends up inside the wall.
 			Vector2 pPos2 = Misc.LineIntersectionPoint(Shooter.Instance().leftStart, Shooter.Instance().leftEnd, 
-			                                           (Vector2)(transform.position - (Vector3)velocity), (Vector2)transform.position);
+			                                           transform.position - (Vector3)velocity, transform.position);
 			// Taking the absolute value, rather than negating, keeps the bounce pointing inward
 			// even if the bubble stays past the bound for several frames.
 			velocity.x = Mathf.Abs(velocity.x);							
@@ -45,7 +45,7 @@ public class MovingBubble : MonoBehaviour {
 			touchedBounds = true;		
 
 			Vector2 pPos2 = Misc.LineIntersectionPoint(Shooter.Instance().rightStart, Shooter.Instance().rightEnd, 
-			                                           (Vector2)(transform.position - (Vector3)velocity), (Vector2)transform.position);
+			                                           transform.position - (Vector3)velocity, transform.position);
 			
 			velocity.x = - Mathf.Abs(velocity.x);
 
@@ -54,7 +54,7 @@ public class MovingBubble : MonoBehaviour {
 		Index pIndex;
 		// The bubble keeps flying only while it touches nothing and is still below the grid's top
 		// bound; otherwise it resolves contact below.
-		if (!GameGrid.Instance().IsCollidingOthers((Vector2)gameObject.transform.position,  GameGrid.Instance().myEpsilon, out pIndex) && pPos.y < GameGrid.Instance().boundTop) {
+		if (!GameGrid.Instance().IsCollidingOthers(gameObject.transform.position,  GameGrid.Instance().myEpsilon, out pIndex) && pPos.y < GameGrid.Instance().boundTop) {
 			switch(b.bubbleType) {
 				case BubbleType.Bomb:
 				case BubbleType.AtomBomb:	

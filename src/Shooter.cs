@@ -62,7 +62,7 @@ public class Shooter : MonoBehaviour {
 			if (bt.Count < 1) {
 				int[] c = LevelManager.Instance().currentLevel.bubbleColors;
 				for (int i = 0; i < c.Length; i++) {
-					bt.Add((BubbleType)(14 + c[i]));
+					bt.Add(BubbleType.Blue + c[i] - 1);
 				}
 			}
 			t = bt.Count > 0 ? bt[Random.Range(0, bt.Count)] : BubbleType.Blue;

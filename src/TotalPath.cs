@@ -92,7 +92,7 @@ public class TotalPath : MonoBehaviour {
 		// totalLevelNum * 6 dots.
 		for(int i = 0; i < GameManager.Instance().totalLevelNum * 6; i++)
 		{
-			Transform child = Instantiate(pointPreFab) as Transform;
+			Transform child = Instantiate(pointPreFab);
 
 			v = GetPoint(z);
 			v.z = -0.1f;
@@ -122,7 +122,7 @@ public class TotalPath : MonoBehaviour {
 		// because neighbours i-1 and i+1 are read.
 		for(int i = 0; i < GameManager.Instance().totalLevelNum; i++)
 		{
-			Transform child = Instantiate(levelPreFabs) as Transform;
+			Transform child = Instantiate(levelPreFabs);
 
 			Vector3 v = GetPosition(i);
 			v.z = -0.1f;
