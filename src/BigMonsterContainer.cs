@@ -37,7 +37,7 @@ public class BigMonsterContainer : MonoBehaviour, IContainer
 			toyBounce.Deactivate();
 
 		MasterAudio.PlaySoundAndForget("Sparkles");
-		Transform explosion = PathologicalGames.PoolManager.Pools["Trajectory"].Spawn("ExplosionSpray", gameObject.transform.position, Quaternion.identity);
+		PathologicalGames.PoolManager.Pools["Trajectory"].Spawn("ExplosionSpray", gameObject.transform.position, Quaternion.identity);
 		
 		if (bubble != null)
 			DestroyImmediate (bubble);

@@ -30,7 +30,7 @@ public class GameBubble : MonoBehaviour {
 		if (bubbleType==BubbleType.Big01) {
 			Index[] n = Misc.GetNeighbours(bubbleIndex);
 			for (int i=0;i<n.Length;i++) {
-				GameBubble b = GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[i]);		
+				GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[i]);		
 			}
 			
 		}
@@ -39,16 +39,16 @@ public class GameBubble : MonoBehaviour {
 			n[0] = Misc.GetNeighbour(bubbleIndex,-1,-1);
 			n[1] = Misc.GetNeighbour(bubbleIndex,-1,0);
 			
-			GameBubble b = GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[0]);		
-			GameBubble c = GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[1]);		
+			GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[0]);		
+			GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[1]);		
 		}
 		if (bubbleType==BubbleType.TriangleUp) {
 			Index[] n = new Index[2];
 			n[0] = Misc.GetNeighbour(bubbleIndex,+1,0);
 			n[1] = Misc.GetNeighbour(bubbleIndex,+1,-1);
 			
-			GameBubble b = GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[0]);		
-			GameBubble c = GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[1]);		
+			GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[0]);		
+			GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[1]);		
 		}
 		if (bubbleType==BubbleType.Line4) {
 			Index[] n = new Index[3];
@@ -56,10 +56,10 @@ public class GameBubble : MonoBehaviour {
 			n[1] = Misc.GetNeighbour(bubbleIndex,0,2);
 			n[2] = Misc.GetNeighbour(bubbleIndex,0,3);	
 		
-			GameBubble b = GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[0]);		
-			GameBubble c = GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[1]);		
+			GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[0]);		
+			GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[1]);		
 			
-			GameBubble d = GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[2]);		
+			GameGrid.Instance().MakeGameBubble(BubbleType.Helper,n[2]);		
 		}
 	}
 	
@@ -136,8 +136,7 @@ public class GameBubble : MonoBehaviour {
 	
 	public int Pop(Index pIndex) {
 		
-		int i = 0;
-		i+=myContainer.PopBubble(pIndex);
+		int i = myContainer.PopBubble(pIndex);
 		
 		
 		LeanTween.delayedCall(2.0f,OnFinished);

@@ -131,7 +131,7 @@ public class Intro : MonoBehaviour
 
             yield return new WaitForSeconds(delay3);
 
-            ToyBounce bounce = toys[countToy].gameObject.AddComponent<ToyBounce>();
+            toys[countToy].gameObject.AddComponent<ToyBounce>();
 
             // The toy and bubble counters wrap around independently, so toys are reused when there
             // are fewer toys than bubbles.

@@ -24,8 +24,7 @@ public static class LevelLoader
         level.infos = StringToIntArray(GetValue(lines, "Infos"));
         level.win = int.Parse(GetValue(lines, "Win"));
 		// Cast is unchecked; any integer becomes a LevelType.
-		int giValue = int.Parse(GetValue(lines, "Leveltype"));
-		level.leveltype = (LevelType)giValue;
+		level.leveltype = (LevelType)int.Parse(GetValue(lines, "Leveltype"));
 		level.bubbleGrid = LoadGrid(lines); 
 		
 		return level;
@@ -131,18 +130,16 @@ public static class LevelLoader
 	
 	static string GetValue(string[] plines, string pTag)
 	{
-		string ret = string.Empty;
-		
 		for (int i=0; i<plines.Length; i++)
 		{
 			// Contains matches substrings, so the first line mentioning the tag anywhere wins.
 			if (plines[i].Contains(pTag))
 			{
-				return ret = GetTag(plines[i], pTag);
+				return GetTag(plines[i], pTag);
 			}
 		}
 		
-		return ret;
+		return string.Empty;
 		
 	}
 	

@@ -127,8 +127,6 @@ public class LevelShop : MonoBehaviour {
             lev.booster = new int[] { 0, 1, 2, 3, 4, 5 };
         }
 
-        Vector3 scaleZero = Vector3.zero;
-
 		// Booster index i must match the position of each entry in menuBooster.
 		for (int i = 0; i < menuBooster.Length; i++)
 		{

@@ -25,8 +25,8 @@ public class MenuCharacter : MySingleton<MenuCharacter>
     {
         // maxLevel is one-based, so these are the path points for the previous level and the
         // newest unlocked level.
-        Vector3 before = TotalPath.Instance().GetPosition(GameManager.Instance().maxLevel - 2) + new Vector3(0,0,0);
-        Vector3 after = TotalPath.Instance().GetPosition(GameManager.Instance().maxLevel - 1) + new Vector3(0, 0, 0);
+        Vector3 before = TotalPath.Instance().GetPosition(GameManager.Instance().maxLevel - 2);
+        Vector3 after = TotalPath.Instance().GetPosition(GameManager.Instance().maxLevel - 1);
 
         // The character walks to the next level once, and after the move and delay the level start
         // opens automatically.
@@ -42,7 +42,7 @@ public class MenuCharacter : MySingleton<MenuCharacter>
         }
         else
         {
-            transform.position = TotalPath.Instance().GetPosition(GameManager.Instance().maxLevel - 1) + new Vector3(0, 0, 0);
+            transform.position = TotalPath.Instance().GetPosition(GameManager.Instance().maxLevel - 1);
         }
     }
 

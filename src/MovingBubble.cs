@@ -59,8 +59,7 @@ public class MovingBubble : MonoBehaviour {
 				case BubbleType.Bomb:
 				case BubbleType.AtomBomb:	
 				case BubbleType.LineBomb:	
-					Vector3 pPos3 = transform.position;
-					if (pPos3.y > pos_screen.y) {
+					if (transform.position.y > pos_screen.y) {
 						b.Pop(100);
 						GameGrid.Instance().NextBubble();
 						DestroyImmediate(this);
@@ -68,10 +67,9 @@ public class MovingBubble : MonoBehaviour {
 					}
 					break;
 				case BubbleType.EatColors:	
-					Vector3 pPos4 = transform.position;
 					// EatColors is consumed when it hits a side wall, unlike other bubbles, which
 					// bounce.
-					if (pPos4.y > pos_screen.y || touchedBounds) {
+					if (transform.position.y > pos_screen.y || touchedBounds) {
 						b.Pop(100);
 						GameGrid.Instance().CheckGravity();
 						GameGrid.Instance().NextBubble();

@@ -113,8 +113,6 @@ public class TotalPath : MonoBehaviour {
 	void Start () {
 		MakePoints();
 
-		float z = 0;
-
 		int totalStars = 0;
 
 		// levelStars uses -1 for unplayed levels. The active level is the first unplayed one after
@@ -195,8 +193,6 @@ public class TotalPath : MonoBehaviour {
 					MenuCamera.Instance().SetY(child.position.y);
 				}
 			}
-
-			z += distance;
 		}
 
 		GameManager.Instance().stars = totalStars;
