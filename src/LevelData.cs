@@ -9,7 +9,7 @@ public class LevelData
 
 	public LevelData()
 	{
-		Waves = new TextAsset[60];
+		Waves = new TextAsset[GameManager.Instance().totalLevelNum];
 		for (int i = 0; i < Waves.Length; i++)
 		{
 			Waves[i] = Resources.Load("level" + (i + 1).ToString("00"), typeof(TextAsset)) as TextAsset;
