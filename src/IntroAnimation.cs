@@ -19,11 +19,11 @@ public class IntroAnimation : MonoBehaviour
         Vector3 pMiddle = middle.gameObject.transform.eulerAngles;
         pMiddle.z = -15;
         middle.gameObject.transform.eulerAngles = pMiddle;
-        SetAlpha(0);
+        SetAlphaShine(0);
 
     }
 
-    void SetAlpha(float pAlpha)
+    void SetAlphaShine(float pAlpha)
     {
         Color col = shine.color;
         col.a = pAlpha;
@@ -51,7 +51,7 @@ public class IntroAnimation : MonoBehaviour
     void Start()
     {
         LeanTween.rotate(middle.gameObject, Vector3.zero, 1).setEase(LeanTweenType.easeInOutSine);
-        LeanTween.value(shine.gameObject, SetAlpha, 0, 0.5f, 1f).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.value(shine.gameObject, SetAlphaShine, 0, 0.5f, 1f).setEase(LeanTweenType.easeInOutSine);
 
         LeanTween.delayedCall(1.5f, NextLevel);
     }

@@ -39,8 +39,8 @@ public class MessageAnimation : MonoBehaviour {
 	/// <summary>
 	/// Timing totals step1 + step1Delay + step2 = 0.2 + 0.8 + 0.2 = 1.2 seconds, when Finish runs.
 	/// </summary>
-	public void MakeAnimation(string pScore) {
-		number.text = pScore;
+	public void MakeAnimation(string pMessage) {
+		number.text = pMessage;
 		number.Commit ();
 		LeanTween.value(this.gameObject, SetAlpha, 0, 1, step1).setEase(LeanTweenType.easeOutSine);
 		LeanTween.move(this.gameObject, GUIManager.Instance().screenMiddle, step1).setEase(LeanTweenType.easeOutSine);
